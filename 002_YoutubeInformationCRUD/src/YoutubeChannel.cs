@@ -1,0 +1,63 @@
+using System;
+using System.Data.SqlServerCe;
+using SD=System.Diagnostics;
+
+namespace YoutubeInformationCRUD
+{
+    public class YoutubeChannel
+    {
+        
+        public const int ChannelId_Max_Length = 500;
+        string _ChannelId;
+        public string ChannelId
+        {
+            get { return _ChannelId; }
+            set 
+            { 
+                _ChannelId = value;
+                if(_ChannelId != null && ChannelId.Length > 500)
+                    throw new ArgumentException("Max length for ChannelId is 500");
+            }
+        }
+
+        public const int URL_Max_Length = 100;
+        string _URL;
+        public string URL
+        {
+            get { return _URL; }
+            set 
+            { 
+                _URL = value;
+                if(_URL != null && URL.Length > URL_Max_Length)
+                    throw new ArgumentException("Max length for URL is 100");
+            }
+        }
+
+        int? _Mode;
+        public int? Mode
+        {
+            get { return _Mode; }
+            set { _Mode = value; }
+        }
+
+        public const int Description_Max_Length = 500;
+        string _Description;
+        public string Description
+        {
+            get { return _Description; }
+            set 
+            { 
+                _Description = value;
+                if(_Description != null && Description.Length > 500)
+                    throw new ArgumentException("Max length for Description is 500");
+            }
+        }
+
+        bool? _IsActive;
+        public bool? IsActive
+        {
+            get { return _IsActive; }
+            set { _IsActive = value; }
+        }
+    }
+}

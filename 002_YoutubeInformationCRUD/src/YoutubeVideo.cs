@@ -1,0 +1,91 @@
+using System;
+using System.Data.SqlServerCe;
+
+namespace YoutubeInformationCRUD
+{
+    public class YoutubeVideo
+    {
+        public const int VideoId_Max_Length = 500;
+        public const int ChannelId_Max_Length = 500;
+        public const int Title_Max_Length = 500;
+        public const int Description_Max_Length = 500;
+        public const int URL_Max_Length = 500;
+        public const int Uploader_Max_Length = 500;
+    
+        private string _VideoId;
+        private string _ChannelId;
+        private string _Title;
+        private Nullable<bool> _Downloaded;
+        private string _Description;
+        private string _URL;
+        private string _Uploader;
+        private Nullable<bool> _IsActive;
+        
+        public string VideoId
+        {
+            get { return _VideoId; }
+            set { 
+                _VideoId = value;                
+                if (!(_VideoId==null || VideoId.Length <= 500))
+                    throw new System.ArgumentException("Max length for VideoId is 500");
+            }
+        }
+        public string ChannelId
+        {
+            get { return _ChannelId; }
+            set { 
+                _ChannelId = value;                
+                if (!(_ChannelId==null || ChannelId.Length <= 500))
+                    throw new System.ArgumentException("Max length for ChannelId is 500");
+            }
+        }
+        public string Title
+        {
+            get { return _Title; }
+            set { 
+                _Title = value;                
+                if (!(_Title==null || Title.Length <= 500))
+                    throw new System.ArgumentException("Max length for Title is 500");
+            }
+        }
+        public Nullable<bool> Downloaded
+        {
+            get { return _Downloaded; }
+            set { _Downloaded = value; }
+        }
+        public string Description
+        {
+            get { return _Description; }
+            set { 
+                _Description = value;                
+                if (!(_Description==null || Description.Length <= 500))
+                    throw new System.ArgumentException("Max length for Description is 500");
+            }
+        }
+        public string URL
+        {
+            get { return _URL; }
+            set { 
+                _URL = value;                
+                if (!(_URL==null || URL.Length <= 500))
+                    throw new System.ArgumentException("Max length for URL is 500");
+            }
+        }
+        public string Uploader
+        {
+            get { return _Uploader; }
+            set { 
+                _Uploader = value;                
+                if (!(_Uploader==null || Uploader.Length <= 500))
+                    throw new System.ArgumentException("Max length for Uploader is 500");
+            }
+        }
+        public Nullable<bool> IsActive
+        {
+            get { return _IsActive; }
+            set { _IsActive = value; }
+        }
+        
+
+    }
+}
