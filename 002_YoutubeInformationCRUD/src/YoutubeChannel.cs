@@ -6,7 +6,11 @@ namespace YoutubeInformationCRUD
 {
     public class YoutubeChannel
     {
-        
+        /// <summary>
+        /// The table's columns in the order DatabaseFile creates them, used as column ordinals.
+        /// </summary>
+        public enum Columns { ChannelId, URL, Mode, Description, IsActive }
+
         public const int ChannelId_Max_Length = 500;
         string _ChannelId;
         public string ChannelId

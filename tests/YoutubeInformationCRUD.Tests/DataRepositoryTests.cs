@@ -1,0 +1,54 @@
+using System;
+using Xunit;
+
+namespace YoutubeInformationCRUD.Tests
+{
+    public class DataRepositoryTests : TestDatabase
+    {
+        static void CreateBoth(DataRepository data)
+        {
+            data.YoutubeChannel.Create("alice", "www.youtube.com/user/alice", 1, "Alice", true);
+            data.YoutubeVideo.Create("v1", "alice", "First", false, null, "www.youtube.com/watch?v=v1", "alice", true);
+        }
+
+        [Fact]
+        public void ACommittedTransactionKeepsBothTablesChanges()
+        {
+            using (var data = new DataRepository())
+            {
+                data.BeginTransaction();
+                CreateBoth(data);
+                data.Commit();
+            }
+            Assert.Equal(1, new YoutubeChannelRepository().Count());
+            Assert.Equal(1, new YoutubeVideoRepository().Count());
+        }
+
+        [Fact]
+        public void ARolledBackTransactionLeavesNeitherTable()
+        {
+            using (var data = new DataRepository())
+            {
+                data.BeginTransaction();
+                CreateBoth(data);
+                Assert.Equal(1, data.YoutubeVideo.Count());
+                data.Rollback();
+            }
+            Assert.Equal(0, new YoutubeChannelRepository().Count());
+            Assert.Equal(0, new YoutubeVideoRepository().Count());
+        }
+
+        [Fact]
+        public void OnlyOneTransactionAndNoCommitOrRollbackWithoutIt()
+        {
+            using (var data = new DataRepository())
+            {
+                Assert.Throws<InvalidOperationException>(() => data.Commit());
+                Assert.Throws<InvalidOperationException>(() => data.Rollback());
+                data.BeginTransaction();
+                Assert.Throws<InvalidOperationException>(() => data.BeginTransaction());
+                data.Rollback();
+            }
+        }
+    }
+}
