@@ -119,7 +119,9 @@ namespace ChannelDownloadingProject.Tests
             Directory.CreateDirectory(folder);
             Openssl("req -x509 -newkey rsa:2048 -nodes -days 2 -subj /CN=localhost -keyout key.pem -out cert.pem", folder);
             Openssl("pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass: -inkey key.pem -in cert.pem -out cert.pfx", folder);
-            return new X509Certificate2(Path.Combine(folder, "cert.pfx"), "");
+            var certificate = new X509Certificate2(Path.Combine(folder, "cert.pfx"), "");
+            Directory.Delete(folder, true);
+            return certificate;
         }
 
         static void Openssl(string arguments, string folder)
