@@ -14,11 +14,10 @@ using System.Threading;
 
 namespace Servers
 {
-    public class SmtpServer : IDisposable
+    public class SmtpServer : LoopbackServer
     {
         readonly string mailFolder;
         readonly X509Certificate2 certificate;
-        readonly TcpListener listener;
         int received;
 
         /// <summary>Listens on 127.0.0.1; port 0 takes a free port.</summary>
@@ -27,28 +26,10 @@ namespace Servers
             this.mailFolder = mailFolder;
             this.certificate = certificate;
             Directory.CreateDirectory(mailFolder);
-            listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            Listen(port);
         }
 
-        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
-
-        void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    var client = listener.AcceptTcpClient();
-                    ThreadPool.QueueUserWorkItem(_ => Serve(client));
-                }
-            }
-            catch (SocketException) { } // stopped
-            catch (ObjectDisposedException) { }
-        }
-
-        void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             {
@@ -135,7 +116,5 @@ namespace Servers
                 finally { stream.Dispose(); }
             }
         }
-
-        public void Dispose() => listener.Stop();
     }
 }

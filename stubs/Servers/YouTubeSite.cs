@@ -14,44 +14,24 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 
 namespace Servers
 {
-    public class YouTubeSite : IDisposable
+    public class YouTubeSite : LoopbackServer
     {
         static readonly XNamespace Atom = "http://www.w3.org/2005/Atom";
         static readonly XNamespace Yt = "http://gdata.youtube.com/schemas/2007";
         readonly string root;
-        readonly TcpListener listener;
 
         /// <summary>Listens on 127.0.0.1; port 0 takes a free port.</summary>
         public YouTubeSite(string root, int port = 0)
         {
             this.root = root;
-            listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            Listen(port);
         }
 
-        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
-
-        void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    var client = listener.AcceptTcpClient();
-                    ThreadPool.QueueUserWorkItem(_ => Serve(client));
-                }
-            }
-            catch (SocketException) { } // stopped
-            catch (ObjectDisposedException) { }
-        }
-
-        void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             using (client)
             using (var stream = client.GetStream())
@@ -100,10 +80,7 @@ namespace Servers
             {
                 using (var file = File.OpenRead(Path.Combine(folder, name)))
                 {
-                    var head = "HTTP/1.1 200 OK\r\nContent-Type: " + (name.EndsWith(".flv") ? "video/x-flv" : "video/mp4")
-                        + "\r\nContent-Length: " + file.Length + "\r\nConnection: close\r\n\r\n";
-                    var bytes = Encoding.ASCII.GetBytes(head);
-                    stream.Write(bytes, 0, bytes.Length);
+                    Head(stream, "200 OK", name.EndsWith(".flv") ? "video/x-flv" : "video/mp4", file.Length);
                     file.CopyTo(stream);
                 }
                 return;
@@ -158,11 +135,14 @@ namespace Servers
 
         static void Respond(Stream stream, string status, string type, byte[] body)
         {
-            var head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-            stream.Write(head, 0, head.Length);
+            Head(stream, status, type, body.Length);
             stream.Write(body, 0, body.Length);
         }
 
-        public void Dispose() => listener.Stop();
+        static void Head(Stream stream, string status, string type, long length)
+        {
+            var head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + length + "\r\nConnection: close\r\n\r\n");
+            stream.Write(head, 0, head.Length);
+        }
     }
 }
