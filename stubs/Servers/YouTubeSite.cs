@@ -141,7 +141,7 @@ namespace Servers
 
         static void Head(Stream stream, string status, string type, long length)
         {
-            var head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + length + "\r\nConnection: close\r\n\r\n");
+            var head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
             stream.Write(head, 0, head.Length);
         }
     }
