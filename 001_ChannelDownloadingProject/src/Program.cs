@@ -56,9 +56,9 @@ namespace ChannelDownloadingProject
                         if (videos != null && videos.Count > 0)
                         {
                             YouTubeVideoHelper.InsertIfNotExist(videos, videoRepo);
-                            // The pending list from the repository replaces the fetched list, and
-                            // each pending video is downloaded in this channel's Mode.
-                            videos = videoRepo.SelectByDownloaded(false);
+                            // This channel's pending videos from the repository replace the fetched
+                            // list, and each of them is downloaded in this channel's Mode.
+                            videos = videoRepo.SelectByDownloaded(false)?.Where(v => v.ChannelId == channel.ChannelId).ToList();
                             if (videos == null || videos.Count <= 0) continue;//breaker
                             foreach (var video in videos)
                             {

@@ -74,8 +74,8 @@ namespace ChannelDownloadingProject
         public static void UpdateVideoStatus(YoutubeVideo video, YoutubeVideoRepository repository)
         {
 
-            // A repository failure is only printed. The caller gets no signal, and the in-memory
-            // object stays Downloaded true either way.
+            // A repository failure is printed and rethrown, so the caller reports no download.
+            // The in-memory object stays Downloaded true either way.
             try
             {
                 video.Downloaded = true; //Set downloaded=true
@@ -84,6 +84,7 @@ namespace ChannelDownloadingProject
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.ToString());
+                throw;
             }
 
         }
@@ -230,12 +231,14 @@ namespace ChannelDownloadingProject
             }
             else
             {
-                var client = new WebClient();
-                client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
-                client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
-                // DownloadFile is synchronous, so the status update and the mail run only after
-                // the whole file is on disk. If the transfer throws, neither of them happens.
-                client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                using (var client = new WebClient())
+                {
+                    client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
+                    client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
+                    // DownloadFile is synchronous, so the status update and the mail run only after
+                    // the whole file is on disk. If the transfer throws, neither of them happens.
+                    client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                }
                 UpdateVideoStatus(video, repository);
                 SendMail("File " + savePath + " has downloaded!");
             }
@@ -247,18 +250,18 @@ namespace ChannelDownloadingProject
         public static void addToStartup()
         {
 
-            // CodeBase gives the assembly location as a URI string. GetFileNameWithoutExtension
-            // then takes its last segment as the value name, so a path ending in Tool.exe yields
-            // Tool.
-            string strExeFilePath = Assembly.GetExecutingAssembly().CodeBase;
+            // Location gives the assembly's file path. GetFileNameWithoutExtension then takes its
+            // last segment as the value name, so a path ending in Tool.exe yields Tool.
+            string strExeFilePath = Assembly.GetExecutingAssembly().Location;
             string strAppName = Path.GetFileNameWithoutExtension(strExeFilePath);
             RegistryKey rkApp = Registry.CurrentUser;
             // The path for the key
-            RegistryKey runKey = rkApp.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
-            
-            runKey.CreateSubKey(strAppName);
-            // Add the value in the registry so that the application runs at startup
-            runKey.SetValue(strAppName, "\"" + strExeFilePath + "\"");
+            using (RegistryKey runKey = rkApp.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true))
+            {
+                runKey.CreateSubKey(strAppName).Close();
+                // Add the value in the registry so that the application runs at startup
+                runKey.SetValue(strAppName, "\"" + strExeFilePath + "\"");
+            }
 
         }
 
@@ -352,10 +355,12 @@ namespace ChannelDownloadingProject
             }
             else
             {
-                var client = new WebClient();
-                client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
-                client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
-                client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                using (var client = new WebClient())
+                {
+                    client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
+                    client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
+                    client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                }
             }
             // The audio keeps the same cleaned title with the stream's AudioExtension. Extraction,
             // the status update and the mail run even when the video file already existed.
@@ -392,10 +397,12 @@ namespace ChannelDownloadingProject
             }
             else
             {
-                var client = new WebClient();
-                client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
-                client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
-                client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                using (var client = new WebClient())
+                {
+                    client.DownloadFileCompleted += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " finish");
+                    client.DownloadProgressChanged += (sender, args) => Console.WriteLine("Video " + videoInfo.Title + videoInfo.VideoExtension + " : " + args.BytesReceived + "/" + args.TotalBytesToReceive);
+                    client.DownloadFile(new Uri(videoInfo.DownloadUrl), savePath);
+                }
             }
             // The audio gets the same base name as the video in SaveFolder and differs only by
             // extension.

@@ -53,15 +53,16 @@ namespace ChannelDownloadingProject.Tests
         }
 
         [Fact]
-        public void UpdateVideoStatusMarksTheRecordAndOnlyPrintsAFailure()
+        public void UpdateVideoStatusMarksTheRecordAndPrintsAndRethrowsAFailure()
         {
             var video = StoreVideo("alice", "a1", "First");
             YouTubeVideoHelper.UpdateVideoStatus(video, Videos);
             Assert.True(Downloaded("a1"));
 
             var broken = new YoutubeVideo { VideoId = "a1", ChannelId = "alice", Downloaded = false, URL = "u", IsActive = true }; // no Title
-            var output = Output(() => YouTubeVideoHelper.UpdateVideoStatus(broken, Videos));
-            Assert.Contains("Exception", output);
+            Exception error = null;
+            var output = Output(() => error = Record.Exception(() => YouTubeVideoHelper.UpdateVideoStatus(broken, Videos)));
+            Assert.Contains(error.GetType().Name, output);
             Assert.True(broken.Downloaded);
         }
 
@@ -75,7 +76,7 @@ namespace ChannelDownloadingProject.Tests
             AddVideo("alice", "a1", "Alice", ("360.mp4", new byte[] { 1, 2, 3 }));
             AddVideo("bob", "b1", "Bob round", ("240.flv", audio));
             AddVideo("carol", "c1", "Carol", ("240.flv", Flv(2, "low")), ("480.flv", Flv(2, "carol ", "sings")));
-            AddVideo("dave", "d1", "Dave", ("360.mp4", new byte[] { 4 }));
+            StoreVideo("dave", "d1", "Dave", ("360.mp4", new byte[] { 4 })); // pending before alice's turn
             AddVideo("erin", "e1", "Erin", ("360.mp4", new byte[] { 5 }));
             AddVideo("frank", "f1", "Frank", ("360.mp4", new byte[] { 6 }));
             File.Delete(Path.Combine(Path.GetTempPath(), "Bob round.flv"));

@@ -56,11 +56,11 @@ namespace ChannelDownloadingProject.Tests
         }
 
         [Fact]
-        public void AddToStartupWritesTheProgramsRunValue()
+        public void AddToStartupWritesTheProgramsPathAsItsRunValue()
         {
             YouTubeVideoHelper.addToStartup();
             using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
-                Assert.Equal("\"" + typeof(Program).Assembly.CodeBase + "\"", run.GetValue("ChannelDownloadingProject"));
+                Assert.Equal("\"" + typeof(Program).Assembly.Location + "\"", run.GetValue("ChannelDownloadingProject"));
         }
 
         [Fact]
