@@ -58,6 +58,9 @@ namespace YoutubeInformationCRUD
                 throw new InvalidOperationException("No transaction has been started");
             }
             transaction.Commit();
+            transaction = null;
+            YoutubeChannel.Transaction = null;
+            YoutubeVideo.Transaction = null;
         }
 
         public void Rollback()
@@ -67,6 +70,9 @@ namespace YoutubeInformationCRUD
                 throw new InvalidOperationException("No transaction has been started");
             }
             transaction.Rollback();
+            transaction = null;
+            YoutubeChannel.Transaction = null;
+            YoutubeVideo.Transaction = null;
         }
 
         bool disposed = false;

@@ -18,9 +18,9 @@ namespace YoutubeInformationCRUD
             get { return _ChannelId; }
             set 
             { 
-                _ChannelId = value;
-                if(_ChannelId != null && ChannelId.Length > 500)
+                if(value != null && value.Length > 500)
                     throw new ArgumentException("Max length for ChannelId is 500");
+                _ChannelId = value;
             }
         }
 
@@ -31,9 +31,9 @@ namespace YoutubeInformationCRUD
             get { return _URL; }
             set 
             { 
-                _URL = value;
-                if(_URL != null && URL.Length > URL_Max_Length)
+                if(value != null && value.Length > URL_Max_Length)
                     throw new ArgumentException("Max length for URL is 100");
+                _URL = value;
             }
         }
 
@@ -51,9 +51,9 @@ namespace YoutubeInformationCRUD
             get { return _Description; }
             set 
             { 
-                _Description = value;
-                if(_Description != null && Description.Length > 500)
+                if(value != null && value.Length > 500)
                     throw new ArgumentException("Max length for Description is 500");
+                _Description = value;
             }
         }
 

@@ -25,27 +25,27 @@ namespace YoutubeInformationCRUD
         {
             get { return _VideoId; }
             set { 
-                _VideoId = value;                
-                if (!(_VideoId==null || VideoId.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for VideoId is 500");
+                _VideoId = value;
             }
         }
         public string ChannelId
         {
             get { return _ChannelId; }
             set { 
-                _ChannelId = value;                
-                if (!(_ChannelId==null || ChannelId.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for ChannelId is 500");
+                _ChannelId = value;
             }
         }
         public string Title
         {
             get { return _Title; }
             set { 
-                _Title = value;                
-                if (!(_Title==null || Title.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for Title is 500");
+                _Title = value;
             }
         }
         public Nullable<bool> Downloaded
@@ -57,27 +57,27 @@ namespace YoutubeInformationCRUD
         {
             get { return _Description; }
             set { 
-                _Description = value;                
-                if (!(_Description==null || Description.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for Description is 500");
+                _Description = value;
             }
         }
         public string URL
         {
             get { return _URL; }
             set { 
-                _URL = value;                
-                if (!(_URL==null || URL.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for URL is 500");
+                _URL = value;
             }
         }
         public string Uploader
         {
             get { return _Uploader; }
             set { 
-                _Uploader = value;                
-                if (!(_Uploader==null || Uploader.Length <= 500))
+                if (!(value==null || value.Length <= 500))
                     throw new System.ArgumentException("Max length for Uploader is 500");
+                _Uploader = value;
             }
         }
         public Nullable<bool> IsActive

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace YoutubeInformationCRUD.Tests
@@ -49,6 +50,22 @@ namespace YoutubeInformationCRUD.Tests
                 Assert.Throws<InvalidOperationException>(() => data.BeginTransaction());
                 data.Rollback();
             }
+        }
+
+        [Fact]
+        public void AfterCommitOrRollbackANewTransactionBeginsAndCommandsRunWithoutTheOldOne()
+        {
+            using (var data = new DataRepository())
+            {
+                data.BeginTransaction();
+                CreateBoth(data);
+                data.Commit();
+                data.BeginTransaction();
+                data.YoutubeVideo.Create("v2", "alice", "Second", false, null, "www.youtube.com/watch?v=v2", "alice", true);
+                data.Rollback();
+                data.YoutubeVideo.Create("v3", "alice", "Third", false, null, "www.youtube.com/watch?v=v3", "alice", true);
+            }
+            Assert.Equal(new[] { "v1", "v3" }, new YoutubeVideoRepository().ToList().Select(v => v.VideoId));
         }
     }
 }
