@@ -11,10 +11,10 @@ site=$(cd "${1:?usage: ./start.sh SITE_FOLDER CHANNEL:MODE...}" && pwd)
 shift
 run=${RUN_FOLDER:-$here/run}
 port=${SITE_PORT:-8008}
-out=$here/001_ChannelDownloadingProject/bin/Debug/net48
+out=$here/ChannelDownloadingProject/bin/Debug/net48
 servers=$here/stubs/Servers/bin/Debug/net48/Servers.exe
 
-dotnet build --nologo -v q "$here/001_ChannelDownloadingProject" >/dev/null
+dotnet build --nologo -v q "$here/ChannelDownloadingProject" >/dev/null
 dotnet build --nologo -v q "$here/stubs/Servers" >/dev/null
 mkdir -p "$run/mail"
 cp "$out"/*.exe "$out"/*.dll "$out"/*.so "$run/"
