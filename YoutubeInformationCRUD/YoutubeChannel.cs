@@ -18,7 +18,7 @@ namespace YoutubeInformationCRUD
             get { return _ChannelId; }
             set 
             { 
-                if(value != null && value.Length > 500)
+                if(value != null && value.Length > ChannelId_Max_Length)
                     throw new ArgumentException("Max length for ChannelId is 500");
                 _ChannelId = value;
             }
@@ -51,7 +51,7 @@ namespace YoutubeInformationCRUD
             get { return _Description; }
             set 
             { 
-                if(value != null && value.Length > 500)
+                if(value != null && value.Length > Description_Max_Length)
                     throw new ArgumentException("Max length for Description is 500");
                 _Description = value;
             }

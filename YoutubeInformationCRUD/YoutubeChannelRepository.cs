@@ -458,8 +458,8 @@ namespace YoutubeInformationCRUD
 		/// </summary>
 		public void Create(string URL, System.Int32? Mode, System.String Description, System.Boolean? IsActive)
 		{
-			if (URL != null && URL.Length > 100) throw new System.ArgumentException("Max length for URL is 100");
-			if (Description != null && Description.Length > 500) throw new System.ArgumentException("Max length for Description is 500");
+			if (URL != null && URL.Length > YoutubeChannel.URL_Max_Length) throw new System.ArgumentException("Max length for URL is 100");
+			if (Description != null && Description.Length > YoutubeChannel.Description_Max_Length) throw new System.ArgumentException("Max length for Description is 500");
 			using (SqlCeCommand cmd = EntityBase.CreateCommand(this.Transaction))
 			{
 				cmd.CommandText = "INSERT INTO [YoutubeChannel] (URL, Mode, Description, IsActive)  VALUES (@URL, @Mode, @Description, @IsActive)";
@@ -481,8 +481,8 @@ namespace YoutubeInformationCRUD
 		/// </summary>
 		public void Create(System.String ChannelId, string URL, System.Int32? Mode, System.String Description, System.Boolean? IsActive)
 		{
-			if (URL != null && URL.Length > 100) throw new System.ArgumentException("Max length for URL is 100");
-			if (Description != null && Description.Length > 500) throw new System.ArgumentException("Max length for Description is 500");
+			if (URL != null && URL.Length > YoutubeChannel.URL_Max_Length) throw new System.ArgumentException("Max length for URL is 100");
+			if (Description != null && Description.Length > YoutubeChannel.Description_Max_Length) throw new System.ArgumentException("Max length for Description is 500");
 			using (SqlCeCommand cmd = EntityBase.CreateCommand(this.Transaction))
 			{
 				cmd.CommandText = "INSERT INTO [YoutubeChannel] (ChannelId, URL, Mode, Description, IsActive)  VALUES (@ChannelId, @URL, @Mode, @Description, @IsActive)";

@@ -25,7 +25,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _VideoId; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= VideoId_Max_Length))
                     throw new System.ArgumentException("Max length for VideoId is 500");
                 _VideoId = value;
             }
@@ -34,7 +34,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _ChannelId; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= ChannelId_Max_Length))
                     throw new System.ArgumentException("Max length for ChannelId is 500");
                 _ChannelId = value;
             }
@@ -43,7 +43,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _Title; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= Title_Max_Length))
                     throw new System.ArgumentException("Max length for Title is 500");
                 _Title = value;
             }
@@ -57,7 +57,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _Description; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= Description_Max_Length))
                     throw new System.ArgumentException("Max length for Description is 500");
                 _Description = value;
             }
@@ -66,7 +66,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _URL; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= URL_Max_Length))
                     throw new System.ArgumentException("Max length for URL is 500");
                 _URL = value;
             }
@@ -75,7 +75,7 @@ namespace YoutubeInformationCRUD
         {
             get { return _Uploader; }
             set { 
-                if (!(value==null || value.Length <= 500))
+                if (!(value==null || value.Length <= Uploader_Max_Length))
                     throw new System.ArgumentException("Max length for Uploader is 500");
                 _Uploader = value;
             }

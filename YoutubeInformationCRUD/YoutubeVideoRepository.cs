@@ -820,11 +820,11 @@ namespace YoutubeInformationCRUD
         /// <param name="IsActive"></param>
         public void Create(System.String ChannelId, System.String Title, System.Boolean? Downloaded, System.String Description, System.String URL, System.String Uploader, System.Boolean? IsActive)
         {
-            if (ChannelId!= null && ChannelId.Length > 500) throw new ArgumentException("Max length for ChannelId is 500");
-            if (Title!= null && Title.Length > 500) throw new ArgumentException("Max length for Title is 500");
-            if (Description!= null && Description.Length > 500) throw new ArgumentException("Max length for Description is 500");
-            if (URL!= null && URL.Length > 500) throw new ArgumentException("Max length for URL is 500");
-            if (Uploader!= null && Uploader.Length > 500) throw new ArgumentException("Max length for Uploader is 500");
+            if (ChannelId!= null && ChannelId.Length > YoutubeVideo.ChannelId_Max_Length) throw new ArgumentException("Max length for ChannelId is 500");
+            if (Title!= null && Title.Length > YoutubeVideo.Title_Max_Length) throw new ArgumentException("Max length for Title is 500");
+            if (Description!= null && Description.Length > YoutubeVideo.Description_Max_Length) throw new ArgumentException("Max length for Description is 500");
+            if (URL!= null && URL.Length > YoutubeVideo.URL_Max_Length) throw new ArgumentException("Max length for URL is 500");
+            if (Uploader!= null && Uploader.Length > YoutubeVideo.Uploader_Max_Length) throw new ArgumentException("Max length for Uploader is 500");
             using (var command = EntityBase.CreateCommand(Transaction))
             {
                 command.CommandText = @"INSERT INTO [YoutubeVideo] (ChannelId, Title, Downloaded, Description, URL, Uploader, IsActive) " + 
@@ -861,11 +861,11 @@ namespace YoutubeInformationCRUD
         /// <param name="IsActive"></param>
         public void Create(System.String VideoId, System.String ChannelId, System.String Title, System.Boolean? Downloaded, System.String Description, System.String URL, System.String Uploader, System.Boolean? IsActive)
         {
-            if (ChannelId!= null && ChannelId.Length > 500) throw new ArgumentException("Max length for ChannelId is 500");
-            if (Title!= null && Title.Length > 500) throw new ArgumentException("Max length for Title is 500");
-            if (Description!= null && Description.Length > 500) throw new ArgumentException("Max length for Description is 500");
-            if (URL!= null && URL.Length > 500) throw new ArgumentException("Max length for URL is 500");
-            if (Uploader!= null && Uploader.Length > 500) throw new ArgumentException("Max length for Uploader is 500");
+            if (ChannelId!= null && ChannelId.Length > YoutubeVideo.ChannelId_Max_Length) throw new ArgumentException("Max length for ChannelId is 500");
+            if (Title!= null && Title.Length > YoutubeVideo.Title_Max_Length) throw new ArgumentException("Max length for Title is 500");
+            if (Description!= null && Description.Length > YoutubeVideo.Description_Max_Length) throw new ArgumentException("Max length for Description is 500");
+            if (URL!= null && URL.Length > YoutubeVideo.URL_Max_Length) throw new ArgumentException("Max length for URL is 500");
+            if (Uploader!= null && Uploader.Length > YoutubeVideo.Uploader_Max_Length) throw new ArgumentException("Max length for Uploader is 500");
             using (var command = EntityBase.CreateCommand(Transaction))
             {
                 command.CommandText = @"INSERT INTO [YoutubeVideo] (VideoId, ChannelId, Title, Downloaded, Description, URL, Uploader, IsActive) " + 
