@@ -42,14 +42,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -85,14 +85,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -138,14 +138,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -181,14 +181,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -224,14 +224,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -267,14 +267,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -310,14 +310,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -353,14 +353,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -396,14 +396,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -439,14 +439,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -482,14 +482,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -525,14 +525,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -568,14 +568,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -611,14 +611,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -654,14 +654,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -697,14 +697,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -740,14 +740,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
@@ -783,14 +783,14 @@ namespace YoutubeInformationCRUD
                     while (reader.Read())
                     {
                         var item = new YoutubeVideo
-                        {VideoId = reader.IsDBNull(0) ? (string)null : reader["VideoId"] as string,
-                        ChannelId = reader.IsDBNull(1) ? (string)null : reader["ChannelId"] as string,
-                        Title = reader.IsDBNull(2) ? (string)null : reader["Title"] as string,
-                        Downloaded = reader.IsDBNull(3) ? (bool?)null : (bool?)reader["Downloaded"],
-                        Description = reader.IsDBNull(4) ? (string)null : reader["Description"] as string,
-                        URL = reader.IsDBNull(5) ? (string)null : reader["URL"] as string,
-                        Uploader = reader.IsDBNull(6) ? (string)null : reader["Uploader"] as string,
-                        IsActive = reader.IsDBNull(7) ? (bool?)null : (bool?)reader["IsActive"]
+                        {VideoId = reader.IsDBNull(0) ? null : reader["VideoId"] as string,
+                        ChannelId = reader.IsDBNull(1) ? null : reader["ChannelId"] as string,
+                        Title = reader.IsDBNull(2) ? null : reader["Title"] as string,
+                        Downloaded = reader.IsDBNull(3) ? null : (bool?)reader["Downloaded"],
+                        Description = reader.IsDBNull(4) ? null : reader["Description"] as string,
+                        URL = reader.IsDBNull(5) ? null : reader["URL"] as string,
+                        Uploader = reader.IsDBNull(6) ? null : reader["Uploader"] as string,
+                        IsActive = reader.IsDBNull(7) ? null : (bool?)reader["IsActive"]
                         };
                         returnList.Add(item);
                     }
