@@ -35,7 +35,7 @@ namespace ChannelDownloadingProject
             // The value is read into a 255-character buffer, so a longer value comes back cut
             // short. A missing key yields the empty default.
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "", temp,
+            GetPrivateProfileString(Section, Key, "", temp,
                                             255, this.path);
             return temp.ToString();
         }
