@@ -167,7 +167,7 @@ namespace ChannelDownloadingProject
         /// Download the Mp4 video in the configured quality into the personal folder
         /// </summary>
         /// <param name="videoInfos"></param>
-        private static void DownloadVideo3(IEnumerable<VideoInfo> videoInfos)
+        private static void DownloadVideoInConfiguredQuality(IEnumerable<VideoInfo> videoInfos)
         {
             // Takes the first Mp4 at or below the configured quality in the resolver's order,
             // which is not necessarily the highest one. With quality 720 and streams listed as 360
@@ -193,14 +193,14 @@ namespace ChannelDownloadingProject
         }
 
         // Split Download into 2 Part
-        public static void DownloadVideo2(YoutubeVideo video, YoutubeVideoRepository repository)
+        public static void DownloadVideoToPersonalFolder(YoutubeVideo video, YoutubeVideoRepository repository)
         {
             // Unlike the other public downloads, this path saves to the personal folder and sends
             // no mail.
             var videoInfos = DownloadUrlResolver.GetDownloadUrls(video.URL);
-            DownloadVideo3(videoInfos);
-            // Runs only after DownloadVideo3 returns. If no stream matches, First throws and the
-            // record is left unchanged.
+            DownloadVideoInConfiguredQuality(videoInfos);
+            // Runs only after DownloadVideoInConfiguredQuality returns. If no stream matches, First
+            // throws and the record is left unchanged.
             UpdateVideoStatus(video, repository); // After video Download, we have to update status of Video in Repository
         }
 
@@ -212,8 +212,8 @@ namespace ChannelDownloadingProject
         public static void DownloadVideo(YoutubeVideo video, YoutubeVideoRepository repository)
         {
             var videoInfos = DownloadUrlResolver.GetDownloadUrls(video.URL);
-            // Uses the same first-match rule as DownloadVideo3 and throws if no Mp4 fits the
-            // configured quality.
+            // Uses the same first-match rule as DownloadVideoInConfiguredQuality and throws if no Mp4
+            // fits the configured quality.
             var videoInfo = videoInfos
               .First(info => info.VideoType == VideoType.Mp4 && info.Resolution <= Configuration.Instance.VideoQuality);
 

@@ -81,14 +81,14 @@ namespace ChannelDownloadingProject.Tests
         }
 
         [Fact]
-        public void DownloadVideo2SavesIntoThePersonalFolderWithProgress()
+        public void DownloadVideoToPersonalFolderSavesWithProgress()
         {
             var title = "Dave " + Guid.NewGuid();
             var video = StoreVideo("dave", "d1", title, ("720.mp4", Middle), ("1080.mp4", High));
             var saved = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), title + ".mp4");
             try
             {
-                var output = Output(() => YouTubeVideoHelper.DownloadVideo2(video, Videos));
+                var output = Output(() => YouTubeVideoHelper.DownloadVideoToPersonalFolder(video, Videos));
 
                 Assert.Equal(Middle, File.ReadAllBytes(saved));
                 Assert.Contains("Video download progress: 100", output);
